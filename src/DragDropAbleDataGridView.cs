@@ -1,0 +1,41 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Week_Scheduler {
+	// Перетаскивание и копирование внутри одного грида
+	class DragDropAbleDataGridView: DataGridView {
+		Rectangle grebpRect = new Rectangle( new Point( 0, 0 ), SystemInformation.DragSize );
+
+		protected override void OnDataSourceChanged( EventArgs e ) {
+			int currentIndex = this.CurrentRow == null ? 0 : this.CurrentRow.Index;
+			base.OnDataSourceChanged( e );
+			if( this.Rows.Count > 0 ) {
+				this.CurrentCell = this.Rows[currentIndex].Cells[0];
+			}
+		}
+
+		protected override void OnMouseDown( MouseEventArgs e ) {
+			base.OnMouseDown( e );
+			if( e.Clicks == 1 ) {
+				if( this.HitTest(e.X, e.Y).RowIndex >= 0) {
+					grebpRect = new Rectangle( new Point( e.X - ( SystemInformation.DragSize.Width / 2 ),
+						    e.Y - ( SystemInformation.DragSize.Height / 2 ) ), SystemInformation.DragSize );
+				}
+				else {
+					grebpRect = Rectangle.Empty;
+				}
+			}
+		}
+
+		protected override void OnMouseMove( MouseEventArgs e ) {
+			base.OnMouseMove( e );
+			if( ( e.Button == MouseButtons.Left ) && ( grebpRect != Rectangle.Empty ) &&
+				!grebpRect.Contains( e.X, e.Y ) ) {
+				
+					DragDropEffects dde1 = this.DoDragDrop( this.CurrentRow, DragDropEffects.Move );
+			}
+		}
+	}
+}
