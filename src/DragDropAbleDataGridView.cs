@@ -29,6 +29,13 @@ namespace Week_Scheduler {
 			}
 		}
 
+		// Файлы извне - копирование, своя строка - перемещение
+		protected override void OnDragOver( DragEventArgs e ) {
+			e.Effect = e.Data.GetDataPresent( DataFormats.FileDrop ) ? DragDropEffects.Copy :
+				e.Data.GetDataPresent( typeof( DataGridViewRow ) ) ? DragDropEffects.Move : DragDropEffects.None;
+			base.OnDragOver( e );
+		}
+
 		protected override void OnMouseMove( MouseEventArgs e ) {
 			base.OnMouseMove( e );
 			if( ( e.Button == MouseButtons.Left ) && ( grebpRect != Rectangle.Empty ) &&

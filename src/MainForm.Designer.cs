@@ -1452,7 +1452,10 @@ namespace Week_Scheduler {
 				settingsForm = new SettingsForm( this );
 				settingsForm.FormClosed += new FormClosedEventHandler(settingsForm_FormClosed);
 				try {
-					settingsForm.ShowDialog();
+					// закрыта после неверного пароля или отмены
+					if( !settingsForm.IsDisposed ) {
+						settingsForm.ShowDialog();
+					}
 					ShowErrorsAndWarnings( ErrAndWarn.all );
 				}
 				catch { }
@@ -2086,8 +2089,10 @@ namespace Week_Scheduler {
 			}
 			DialogResult result = MessageBox.Show( "Вы действительно желаете удалить выбранные треки?", "Вопрос", MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 			if( result == DialogResult.Yes ) {
+				// удаление из источника данных: под Mono Rows.Remove не убирает запись из списка
+				SortableBindingList<TrackScheduleNote> dataGridViewSource = ( SortableBindingList<TrackScheduleNote> )dataGridView.DataSource;
 				foreach( DataGridViewRow row in dataGridView.SelectedRows ) {
-					dataGridView.Rows.Remove( row );
+					dataGridViewSource.Remove( ( TrackScheduleNote )row.DataBoundItem );
 				}
 
 				ShowErrorsAndWarnings( ErrAndWarn.all );

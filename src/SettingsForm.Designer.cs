@@ -152,6 +152,7 @@ namespace Week_Scheduler
             this.MinimizeBox = false;
             this.Name = "SettingsForm";
             this.Text = "Настройки";
+            this.Load += new System.EventHandler(this.SettingsForm_Load);
             this.groupBox_AutoStartSettings.ResumeLayout(false);
             this.groupBox_AutoStartSettings.PerformLayout();
             this.ResumeLayout(false);
