@@ -17,6 +17,10 @@ namespace Week_Scheduler {
 		}
 
 		protected override void OnMouseDown( MouseEventArgs e ) {
+			// под Mono щелчок не переводит фокус на грид, а без него не работают Delete и Ctrl+X/C/V
+			if( !ContainsFocus ) {
+				Focus();
+			}
 			base.OnMouseDown( e );
 			if( e.Clicks == 1 ) {
 				if( this.HitTest(e.X, e.Y).RowIndex >= 0) {
@@ -26,6 +30,15 @@ namespace Week_Scheduler {
 				else {
 					grebpRect = Rectangle.Empty;
 				}
+			}
+		}
+
+		// Mono не вызывает ColumnHeaderMouseDoubleClick: двойной щелчок по заголовку колонки передается здесь
+		protected override void OnMouseDoubleClick( MouseEventArgs e ) {
+			base.OnMouseDoubleClick( e );
+			HitTestInfo hit = this.HitTest( e.X, e.Y );
+			if( Type.GetType( "Mono.Runtime" ) != null && hit.Type == DataGridViewHitTestType.ColumnHeader ) {
+				OnColumnHeaderMouseDoubleClick( new DataGridViewCellMouseEventArgs( hit.ColumnIndex, -1, e.X, e.Y, e ) );
 			}
 		}
 

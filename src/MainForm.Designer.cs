@@ -1568,14 +1568,16 @@ namespace Week_Scheduler {
 					CurrentIndex = dataGridView.CurrentRow.Index;
 				}
 
-				foreach( TrackScheduleNote note in dataGridBuffer ) {
+				foreach( TrackScheduleNote bufferedNote in dataGridBuffer ) {
+					// время старта получает копия, исходный трек не меняется
+					TrackScheduleNote note = ( TrackScheduleNote )bufferedNote.Clone();
 					if( dataGridViewSource.Count == 0 || CurrentIndex == 0 ) {
 						note.startTimeOfTrack = DateTime.MinValue;
 					}
 					else {
 						note.startTimeOfTrack = dataGridViewSource[CurrentIndex - 1].startTimeOfTrack.Add( TimeSpan.FromTicks( dataGridViewSource[CurrentIndex - 1].totalDurationOfTrack.Ticks + 10000000L ) );
 					}
-					dataGridViewSource.Insert( CurrentIndex, ( TrackScheduleNote )note.Clone() );
+					dataGridViewSource.Insert( CurrentIndex, note );
 					CurrentIndex++;
 				}
 

@@ -60,7 +60,8 @@ public class JobTests
 
     static void HeaderDoubleClick(DataGridView grid, int column)
     {
-        Ui.Call(grid, "OnColumnHeaderMouseDoubleClick", new DataGridViewCellMouseEventArgs(column, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0)));
+        Rectangle header = grid.GetCellDisplayRectangle(column, -1, false);
+        Ui.Call(grid, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, header.X + header.Width / 2, header.Y + header.Height / 2, 0));
     }
 
     [Fact]
@@ -145,6 +146,9 @@ public class JobTests
             Add(main, Ui.Wav("r1", 1), Ui.Wav("r2", 1), Ui.Wav("r3", 1));
             Grid(main).ClearSelection();
             Assert.Equal(new[] { "Выберите треки для удаления" }, Ui.Answer(() => Ui.Click(main, "Удалить")));
+            Ui.Get<Button>(main, "buttonAddTracks").Focus();
+            Ui.Call(Grid(main), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, Grid(main).ColumnHeadersHeight + 30, 0));
+            Assert.True(Grid(main).Focused);
             Select(Grid(main), 1);
             Ui.Answer(() => Key(main, Keys.Delete));
             Assert.Equal(3, Day(main).Count);
@@ -166,7 +170,7 @@ public class JobTests
             Key(main, Keys.Control | Keys.V);
             Assert.Equal(new[] { "c1", "c2", "c1", "c3" }, Names(main));
             Assert.NotSame(Day(main)[0], Day(main)[2]);
-            Assert.Equal(Ms(Day(main)[1].startTimeOfTrack) + 3000, Ms(Day(main)[2].startTimeOfTrack));
+            Assert.Equal(new[] { 0.0, 2000.0, 5000.0 }, Day(main).Take(3).Select(note => Ms(note.startTimeOfTrack)));
 
             Select(grid, 3);
             Menu(main, "toolStripMenuItemCut");
