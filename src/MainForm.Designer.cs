@@ -1452,7 +1452,8 @@ namespace Week_Scheduler {
 				settingsForm = new SettingsForm( this );
 				settingsForm.FormClosed += new FormClosedEventHandler(settingsForm_FormClosed);
 				try {
-					// закрыта после неверного пароля или отмены
+					// после неверного пароля или отмены форма уже закрыта; под Mono ShowDialog
+					// закрытой формы оставляет главное окно заблокированным
 					if( !settingsForm.IsDisposed ) {
 						settingsForm.ShowDialog();
 					}

@@ -307,7 +307,7 @@ public class JobTests
     {
         Ui.Run(main =>
         {
-            string introA = Ui.Wav("introA", 3), introB = Ui.Wav("introB", 1), songB = Ui.Wav("songB", 2);
+            string introA = Ui.Wav("introA", 3), introB = Ui.Wav("introB", 2), songB = Ui.Wav("songB", 2);
             Add(main, Ui.Wav("songA", 2), songB);
             Day(main)[0].prewMelodyPath = introA;
             Day(main)[1].prewMelodyPath = introB;
