@@ -102,12 +102,11 @@ namespace Week_Scheduler {
 
 		// Переход на позицию ms с сохранением состояния (воспроизведение или пауза)
 		public void Seek( ulong ms ) {
-			bool playing = IsPlaying;
-			bool paused = IsPaused;
+			string mode = Mode;
 			Send( "seek " + alias + " to " + ms );
-			if( playing ) {
+			if( mode == "playing" || mode == "paused" ) {
 				Send( "play " + alias );
-				if( paused ) {
+				if( mode == "paused" ) {
 					Send( "pause " + alias );
 				}
 			}

@@ -308,9 +308,8 @@ static int Open(char **words, int count)
 	return MCIERR_CANNOT_LOAD_DRIVER;
 }
 
-static int Play(Device *device, char **words, int count, uintptr_t window)
+static int Play(Device *device, uint64_t from, char **words, int count, uintptr_t window)
 {
-	uint64_t from = Position(device);
 	int repeat = 0, notify = 0;
 	for (int i = 2; i < count; i++) {
 		if (strcasecmp(words[i], "from") == 0 && i + 1 < count) {
@@ -352,7 +351,7 @@ static int Command(char **words, int count, char *returnString, int returnLength
 	char text[32];
 
 	if (strcasecmp(verb, "play") == 0)
-		return Play(device, words, count, window);
+		return Play(device, position, words, count, window);
 	if (strcasecmp(verb, "pause") == 0) {
 		if (device->mode == PLAYING) {
 			device->position = position;

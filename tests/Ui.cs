@@ -29,11 +29,6 @@ static class Ui
         throw new MissingMemberException(name);
     }
 
-    public static void Set(object target, string name, object value)
-    {
-        target.GetType().GetField(name, Any).SetValue(target, value);
-    }
-
     public static object Call(object target, string name, params object[] args)
     {
         for (Type type = target.GetType(); type != null; type = type.BaseType)
@@ -50,12 +45,7 @@ static class Ui
 
     public static void Pump(int milliseconds)
     {
-        DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
-        while (DateTime.Now < end)
-        {
-            Application.DoEvents();
-            Thread.Sleep(10);
-        }
+        Until(() => false, milliseconds);
     }
 
     public static bool Until(Func<bool> condition, int milliseconds = 5000)
