@@ -1374,7 +1374,7 @@ namespace Week_Scheduler {
 			if( e.Button == MouseButtons.Left && dataGridView.Columns[e.ColumnIndex].DataPropertyName == "trackIsLocked" ) {
 				if( tracksNotes[currentSelectedDayOfWeek].isLocked == false ) {
 					tracksNotes[currentSelectedDayOfWeek].isLocked = true;
-					dataGridView.AlternatingRowsDefaultCellStyle = null;
+					dataGridView.AlternatingRowsDefaultCellStyle = new DataGridViewCellStyle();
 					dataGridView.Columns[e.ColumnIndex].DefaultCellStyle.BackColor = System.Drawing.Color.Red;
 				}
 				else {
@@ -1391,7 +1391,7 @@ namespace Week_Scheduler {
 				dataGridViewSchedule.AlternatingRowsDefaultCellStyle = altCellStyle;
 			}
 			else {
-				dataGridViewSchedule.AlternatingRowsDefaultCellStyle = null;
+				dataGridViewSchedule.AlternatingRowsDefaultCellStyle = new DataGridViewCellStyle();
 				dataGridViewSchedule.Columns["trackIsLocked"].DefaultCellStyle.BackColor = System.Drawing.Color.Red;
 			}
 		}
