@@ -89,6 +89,10 @@ namespace Week_Scheduler
             mMixers = mixers;
             selectedLine = line;
             InitializeComponent();
+            // Mono leaves controls anchored only to the bottom out of an AutoSize form's size, and
+            // then moves them up over the lines; there they are anchored to the top instead.
+            if (Type.GetType("Mono.Runtime") != null)
+                cboOutputDevices.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.LoadComboSettings();
             this.LoadLines(MixerType.PlayBackLine);
             cboOutputDevices.SelectedIndexChanged += new EventHandler(cboOutputDevices_SelectedIndexChanged);
