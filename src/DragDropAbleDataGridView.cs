@@ -7,6 +7,7 @@ namespace Week_Scheduler {
 	// Перетаскивание и копирование внутри одного грида
 	class DragDropAbleDataGridView: DataGridView {
 		Rectangle grebpRect = new Rectangle( new Point( 0, 0 ), SystemInformation.DragSize );
+		static readonly bool mono = Type.GetType( "Mono.Runtime" ) != null;
 
 		protected override void OnDataSourceChanged( EventArgs e ) {
 			int currentIndex = this.CurrentRow == null ? 0 : this.CurrentRow.Index;
@@ -20,6 +21,16 @@ namespace Week_Scheduler {
 			// под Mono щелчок не переводит фокус на грид, а без него не работают Delete и Ctrl+X/C/V
 			if( !ContainsFocus ) {
 				Focus();
+			}
+			// под Mono правый щелчок меняет выделение, а меню грида действует на выделенные строки
+			if( mono && e.Button == MouseButtons.Right ) {
+				return;
+			}
+			// под Mono щелчок по заголовку строки выделяет строку, но не делает ее текущей;
+			// как и для ячейки, строка становится текущей до выделения, иначе сбросится выделение с Shift
+			HitTestInfo hit = this.HitTest( e.X, e.Y );
+			if( mono && e.Button == MouseButtons.Left && hit.Type == DataGridViewHitTestType.RowHeader ) {
+				SetCurrentCellAddressCore( CurrentCell == null ? 0 : CurrentCell.ColumnIndex, hit.RowIndex, false, true, false );
 			}
 			base.OnMouseDown( e );
 			if( e.Clicks == 1 ) {
@@ -37,7 +48,7 @@ namespace Week_Scheduler {
 		protected override void OnMouseDoubleClick( MouseEventArgs e ) {
 			base.OnMouseDoubleClick( e );
 			HitTestInfo hit = this.HitTest( e.X, e.Y );
-			if( Type.GetType( "Mono.Runtime" ) != null && hit.Type == DataGridViewHitTestType.ColumnHeader ) {
+			if( mono && hit.Type == DataGridViewHitTestType.ColumnHeader ) {
 				OnColumnHeaderMouseDoubleClick( new DataGridViewCellMouseEventArgs( hit.ColumnIndex, -1, e.X, e.Y, e ) );
 			}
 		}
