@@ -57,6 +57,21 @@ public class JobTests
         return new DragEventArgs(data, 0, point.X, point.Y, DragDropEffects.All, DragDropEffects.None);
     }
 
+    // A mouse press in the middle of a cell; column -1 is the row header
+    static void Press(DataGridView grid, MouseButtons button, int column, int row)
+    {
+        Rectangle cell = grid.GetCellDisplayRectangle(column, row, false);
+        Ui.Call(grid, "OnMouseDown", new MouseEventArgs(button, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+    }
+
+    // Paints the grid as a repaint of the window does; a paint that throws fails the test
+    static void Paint(DataGridView grid)
+    {
+        using (Bitmap bitmap = new Bitmap(grid.Width, grid.Height))
+        using (Graphics graphics = Graphics.FromImage(bitmap))
+            Ui.Call(grid, "OnPaint", new PaintEventArgs(graphics, grid.ClientRectangle));
+    }
+
     static void HeaderDoubleClick(DataGridView grid, int column)
     {
         Rectangle header = grid.GetCellDisplayRectangle(column, -1, false);
@@ -224,6 +239,32 @@ public class JobTests
     }
 
     [Fact]
+    public void Mouse_ARowHeaderMakesItsRowCurrentAndARightClickKeepsTheSelection()
+    {
+        Ui.Run(main =>
+        {
+            DragDropAbleDataGridView grid = Grid(main);
+            string third = Ui.Wav("h3", 1);
+            Add(main, Ui.Wav("h1", 1), Ui.Wav("h2", 1), third);
+            Day(main)[2].volume = 30;
+            Press(grid, MouseButtons.Left, -1, 2);
+            Assert.Equal(new[] { 2, 2 }, new[] { grid.CurrentRow.Index, grid.SelectedRows.Cast<DataGridViewRow>().Single().Index });
+            TrackBar volume = Ui.Get<TrackBar>(main, "trackBarVolume");
+            Assert.Equal(30 * volume.Maximum / 100, volume.Value);
+            Ui.Click(main, "Старт");
+            Assert.Equal(third, main.playerTrack.FileName);
+
+            Select(grid, 0, 1, 2);
+            Press(grid, MouseButtons.Right, 1, 1);
+            Press(grid, MouseButtons.Right, -1, 0);
+            Assert.Equal(3, grid.SelectedRows.Count);
+            Menu(main, "toolStripMenuItemCopy");
+            Menu(main, "toolStripMenuItemPaste");
+            Assert.Equal(6, Day(main).Count);
+        });
+    }
+
+    [Fact]
     public void VolumeSlider_SetsTheSelectedRowsAndThePlayingTrack()
     {
         Ui.Run(main =>
@@ -374,12 +415,14 @@ public class JobTests
             Day(main)[1].startTimeOfTrack = At(420);
             HeaderDoubleClick(grid, 0);
             Assert.True(Week(main)[other].isLocked);
+            Paint(grid);
             Select(grid, 1);
             Ui.Call(grid, "OnDragDrop", Drag(grid, new DataObject(grid.Rows[1])));
             Assert.Equal(420000.0, Ms(Day(main)[1].startTimeOfTrack));
             HeaderDoubleClick(grid, 0);
             Ui.Call(grid, "OnDragDrop", Drag(grid, new DataObject(grid.Rows[1])));
             Assert.Equal(2000.0, Ms(Day(main)[1].startTimeOfTrack));
+            Assert.False(grid.AlternatingRowsDefaultCellStyle.BackColor.IsEmpty);
         });
     }
 
@@ -475,6 +518,7 @@ public class JobTests
         {
             string alarm = Ui.Wav("bell", 1);
             Point at = Point.Empty;
+            bool apart = false;
             List<string> seen = Ui.Answer(() => Ui.Click(main, "Настройки"), Ui.Fill("OK", "12345"), settings =>
             {
                 at = settings.Location;
@@ -484,7 +528,10 @@ public class JobTests
                 Ui.Click(settings, "Применить и сохранить");
             }, devices =>
             {
+                Func<bool> below = () => Ui.Controls(devices).Where(c => c is ComboBox || c is Button).All(c => c.Top >= Ui.Controls(devices).OfType<CheckBox>().Max(box => box.Bottom));
+                apart = below();
                 Ui.Controls(devices).OfType<ComboBox>().Single().SelectedIndex = 2;
+                apart &= below();
                 CheckBox third = Ui.Controls(devices).OfType<CheckBox>().ElementAt(2);
                 third.Checked = true;
                 Ui.Call(third, "OnClick", EventArgs.Empty);
@@ -492,6 +539,7 @@ public class JobTests
             }, warning => warning.Close(), Ui.Pick(alarm));
             Assert.Contains("Необходимо заново сделать выбор устройства", seen);
             Assert.Equal(new Point(main.Left + 30, main.Top + 30), at);
+            Assert.True(apart);
             Mixer mixer = new Mixers().Playback;
             mixer.DeviceId = 1;
             Assert.Same(mixer.UserLines[2], main.selectedLine);
@@ -554,14 +602,16 @@ public class JobTests
             Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "previewMelodies").Add(new TrackScheduleNote { trackName = "pre", trackPath = pre });
             Week(main)[other].isActive = false;
             Week(main)[other].isLocked = true;
+            Week(main)[today].isLocked = true;
             Ui.Get<CheckBox>(main, "checkBoxDisableSheduller").Checked = true;
             Ui.Exit(main);
             main = Ui.Start();
+            Paint(Grid(main));
             Assert.Equal(new[] { "p1", "p2" }, Names(main));
             Assert.Equal(new[] { null, pre }, Day(main).Select(note => note.prewMelodyPath));
             Assert.Equal(new[] { 0.0, 2000.0 }, Day(main).Select(note => Ms(note.startTimeOfTrack)));
             Assert.Equal("pre", Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "previewMelodies").Single().trackName);
-            Assert.Equal(new[] { false, true }, new[] { Week(main)[other].isActive, Week(main)[other].isLocked });
+            Assert.Equal(new[] { false, true, true }, new[] { Week(main)[other].isActive, Week(main)[other].isLocked, Week(main)[today].isLocked });
             Assert.True(Ui.Get<CheckBox>(main, "checkBoxDisableSheduller").Checked);
 
             Assert.Same(line, main.selectedLine);
