@@ -161,7 +161,7 @@ public class JobTests
             Grid(main).ClearSelection();
             Assert.Equal(new[] { "Выберите треки для удаления" }, Ui.Answer(() => Ui.Click(main, "Удалить")));
             Ui.Get<Button>(main, "buttonAddTracks").Focus();
-            Ui.Call(Grid(main), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, Grid(main).ColumnHeadersHeight + 30, 0));
+            Press(Grid(main), MouseButtons.Left, -1, 1);
             Assert.True(Grid(main).Focused);
             Select(Grid(main), 1);
             Ui.Answer(() => Key(main, Keys.Delete));
