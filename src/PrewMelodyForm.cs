@@ -439,7 +439,7 @@ namespace Week_Scheduler
             if (previewMelodies.Count == 0)
                 return null;
 
-            return previewMelodies[dataGridViewPrewMelody.CurrentRow.Index];
+            return this.GetTrackNote(dataGridViewPrewMelody.CurrentRow.Index);
         }
 
         //Получение мелодии с номером index из таблицы с мелодиями расписания

@@ -315,6 +315,28 @@ public class JobTests
     }
 
     [Fact]
+    public void PreMelodies_RemovingTheRowBeforeTheLastLeavesTheOthers()
+    {
+        Ui.Run(main =>
+        {
+            Exception thrown = null;
+            string[] left = null;
+            Ui.Answer(() => Ui.Click(main, "Редактировать список"), form =>
+            {
+                DataGridView grid = Ui.Get<DataGridView>(form, "dataGridViewPrewMelody");
+                main.AddTracksFiles(0, new[] { Ui.Wav("a1", 1), Ui.Wav("a2", 1), Ui.Wav("a3", 1) }, grid);
+                Press(grid, MouseButtons.Left, -1, 1);
+                try { Ui.Click(form, "Удалить"); }
+                catch (Exception e) { thrown = e; }
+                left = grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells[0].Value).ToArray();
+                Ui.Click(form, "OK");
+            }, Ui.Yes);
+            Assert.Null(thrown);
+            Assert.Equal(new[] { "a1", "a3" }, left);
+        });
+    }
+
+    [Fact]
     public void Play_PreMelodyFirstThenTheTrackWithPauseResumeAndStop()
     {
         Ui.Run(main =>
