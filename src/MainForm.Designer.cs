@@ -163,12 +163,12 @@ namespace Week_Scheduler {
 			mMixers.Playback.MixerLineChanged -= new Mixer.MixerLineChangeHandler( mMixer_MixerLineChanged );
 			trackBarMicLevel.ValueChanged -= new EventHandler( trackBarMicLevel_ValueChanged );
 
+			if( alarmTrackPath != "" && alarmTrackPath != null ) {
+				Application.UserAppDataRegistry.SetValue( "alarmTrackPath", alarmTrackPath );
+			}
 			if( selectedLine.Id != uint.MaxValue ) {
 				RegistryKey reg = Application.UserAppDataRegistry;
 				reg.SetValue( "micLevel", trackBarMicLevel.Value );
-				if( alarmTrackPath != "" && alarmTrackPath != null ) {
-					reg.SetValue( "alarmTrackPath", alarmTrackPath );
-				}
 				selectedLine.Channel = Channel.Right;
 				selectedLine.Volume = previewVolumeRight;
 				selectedLine.Channel = Channel.Left;
@@ -1008,8 +1008,8 @@ namespace Week_Scheduler {
 			this.ShowInTaskbar = true;
 
 			altCellStyle = dataGridViewSchedule.AlternatingRowsDefaultCellStyle;
-			InitDataService();
 			InitScheduleWatcher();
+			InitDataService();
 			InitTranslationDrive();
 			
 			ShowStatusNotifyIcon();
@@ -1036,11 +1036,11 @@ namespace Week_Scheduler {
 
 			// Расположение в списке автозагрузки
 			String subKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run\";
-			RegistryKey key0 = Registry.LocalMachine.OpenSubKey( subKey, true);
+			RegistryKey key0 = Registry.LocalMachine.OpenSubKey( subKey, false);
 			if (key0 == null)
 			{
 			 Registry.LocalMachine.CreateSubKey( subKey );
-			 key0 = Registry.LocalMachine.OpenSubKey( subKey, true );
+			 key0 = Registry.LocalMachine.OpenSubKey( subKey, false );
 			}
 			try
 			{
@@ -1180,6 +1180,7 @@ namespace Week_Scheduler {
 			TrackBar trackBar = ( TrackBar )sender;
 			if( prevVolumeValue != trackBar.Value ) {
 				ChangeVolumeForSelestedTrack( trackBar.Value * 100 / trackBar.Maximum );
+				prevVolumeValue = trackBar.Value;
 			}
 		}
 
@@ -1341,6 +1342,7 @@ namespace Week_Scheduler {
 			DataGridView dataGridView = ( DataGridView )sender;
 			if( trackNote != null ) {
 				trackBarVolume.Value = trackNote.volume * trackBarVolume.Maximum / 100;
+				prevVolumeValue = trackBarVolume.Value;
 				string pm = trackNote.prewMelodyName;
 				if( pm != null && pm != "" ) {
 					if( comboBoxListOfPrewMelody.Items.Contains( pm ) ) {
@@ -1768,10 +1770,11 @@ namespace Week_Scheduler {
 		}
 
 		public void LoadSettings(string filePath) {
+			Stream stream = null;
 			try {
 				int count = 0;
 
-				Stream stream = File.Open( filePath, FileMode.Open );
+				stream = File.Open( filePath, FileMode.Open );
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
 				previewMelodies.Clear();
@@ -1800,6 +1803,11 @@ namespace Week_Scheduler {
 
 			}
 			catch { }
+			finally {
+				if( stream != null ) {
+					stream.Close();
+				}
+			}
 
 			UpdatePreviewMelodiesControl();
 		}
@@ -1809,8 +1817,9 @@ namespace Week_Scheduler {
 		}
 
 		public void SaveSettings(string filePath) {
+			Stream stream = null;
 			try {				
-				Stream stream = File.Open( filePath, FileMode.Create );
+				stream = File.Open( filePath, FileMode.Create );
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
 				int count = 0;
@@ -1832,7 +1841,14 @@ namespace Week_Scheduler {
 				bf.Serialize( stream, checkBoxDisableSheduller.Checked );
 				stream.Close();
 			}
-			catch { }
+			catch( Exception ex ) {
+				ShowExeption( ex.Message );
+			}
+			finally {
+				if( stream != null ) {
+					stream.Close();
+				}
+			}
 		}
 
 		private void FillDataGridView( int dayIndex ) {

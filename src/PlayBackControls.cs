@@ -102,8 +102,9 @@ namespace Week_Scheduler
         {
             ComboBox combo = (ComboBox)sender;
             // LoadLines writes the combo's device into mMixers.Playback.DeviceId, so the old id is
-            // captured first. On a real device change, the checks are cleared and selectedLine.Id
-            // is zeroed so no line id from the previous device remains.
+            // captured first. On a real device change, the checks are cleared and selectedLine becomes
+            // a new line with Id 0, so no line id from the previous device remains and the line
+            // that was passed in or clicked keeps its own Id.
             int oldDevId = mMixers.Playback.DeviceId;
             this.LoadLines(MixerType.PlayBackLine);
             if (oldDevId != mMixers.Playback.DeviceId)
@@ -112,6 +113,7 @@ namespace Week_Scheduler
                 {
                     chkBox.Checked = false;
                 }
+                selectedLine = new MixerLine();
                 selectedLine.Id = 0;
                 MessageBox.Show("Необходимо заново сделать выбор устройства", "Внимание", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -122,12 +124,13 @@ namespace Week_Scheduler
         {
             //Добавляем устройство по умолчанию
             MixerDetail mixerDetailDefault = new MixerDetail();
-            // The "Default" entry is always first, with DeviceId -1. The loop below only
-            // preselects real devices.
+            // The "Default" entry is always first, with DeviceId -1. It is selected unless the loop
+            // below finds the current device among the real ones.
             mixerDetailDefault.DeviceId = -1;
             mixerDetailDefault.MixerName = "Default";
             mixerDetailDefault.SupportWaveOut = true;
             cboOutputDevices.Items.Add(mixerDetailDefault);
+            cboOutputDevices.SelectedIndex = 0;
 
             //Добавляем остальные устройства
             foreach (MixerDetail mDetail in this.mMixers.Playback.Devices)

@@ -143,7 +143,7 @@ namespace Week_Scheduler
             this.trackBarVolume.TabIndex = 12;
             this.trackBarVolume.TickFrequency = 10;
             this.trackBarVolume.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
-            this.trackBarVolume.ValueChanged += new System.EventHandler(this.trackBarVolume_ValueChanged);
+            this.trackBarVolume.Scroll += new System.EventHandler(this.trackBarVolume_ValueChanged);
             // 
             // pictureBoxVolume
             // 
@@ -333,9 +333,9 @@ namespace Week_Scheduler
         //Действия при смене выделенного трека в списке предварительных мелодий
         private void dataGridViewPrewMelody_CurrentCellChanged(object sender, EventArgs e)
         {
-            // If the track bar value changes here, ValueChanged fires and writes this row's volume
-            // to every selected row. Example: volume 70 with Maximum 100 gives a slider value of
-            // 70.
+            // The slider only shows this row's volume: its handler runs on Scroll, which a change of
+            // Value from code does not raise, so the selected rows keep their own volumes. Example:
+            // volume 70 with Maximum 100 gives a slider value of 70.
             TrackScheduleNote note = this.GetSelectedTrackNote();
             if (note == null)
                 return;

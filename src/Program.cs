@@ -11,6 +11,7 @@ namespace Week_Scheduler {
 				Application.EnableVisualStyles();
 				Application.SetCompatibleTextRenderingDefault( false );
 				Application.Run( new MainForm() );
+				GC.KeepAlive( mutex );
 			} else {
 				NativeMethods.PostMessage(
 					  (IntPtr)NativeMethods.HWND_BROADCAST,

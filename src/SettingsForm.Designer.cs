@@ -135,7 +135,7 @@ namespace Week_Scheduler
             // 
             // SettingsForm
             // 
-            this.AcceptButton = this.button_Cansel;
+            this.AcceptButton = this.button_ApplyAndSave;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(295, 238);

@@ -81,16 +81,17 @@ namespace Week_Scheduler
             }
 
             String subkey = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run\\";
-            RegistryKey rk = Registry.LocalMachine.OpenSubKey(subkey, true);
+            RegistryKey rk = Registry.LocalMachine.OpenSubKey(subkey, false);
             if (rk == null)
             {
                 Registry.LocalMachine.CreateSubKey(subkey);
-                rk = Registry.LocalMachine.OpenSubKey(subkey, true);
+                rk = Registry.LocalMachine.OpenSubKey(subkey, false);
             }
 
             try
             {
                 if (rk.GetValue(Application.ProductName) != null) { checkBox_AutoStart.Checked = true; }
+                rk.Close();
             }
             catch { }
 
@@ -203,6 +204,7 @@ namespace Week_Scheduler
                 }
                 catch { }
             }
+            rk.Close();
 
 
 
@@ -227,6 +229,7 @@ namespace Week_Scheduler
         private void buttonSelectAndBindDevice_Click(object sender, EventArgs e)
         {
             mMixers.Playback.DeviceId = mainform.mMixers.Playback.DeviceId;
+            selectedLine = new MixerLine();
             selectedLine.Id = mainform.selectedLine.Id;
             PlayBackControls control = new PlayBackControls(selectedLine, mMixers);
             try
@@ -237,6 +240,7 @@ namespace Week_Scheduler
                 mMixers = control.mMixers;
             }
             catch { }
+            control.Dispose();
         }
 
         private void buttonSelectAlarmingTack_Click(object sender, EventArgs e)

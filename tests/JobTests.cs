@@ -288,18 +288,30 @@ public class JobTests
             Add(main, Ui.Wav("song", 2));
             string pre = Ui.Wav("pre", 1);
             string playing = null;
+            int[] volumes = null;
             Ui.Answer(() => Ui.Click(main, "Редактировать список"), form =>
             {
                 Ui.Click(form, "Добавить");
-                Ui.Get<TrackBar>(form, "trackBarVolume").Value = 50;
+                TrackBar slider = Ui.Get<TrackBar>(form, "trackBarVolume");
+                slider.Value = 50;
+                Ui.Call(slider, "OnScroll", EventArgs.Empty);
                 Ui.Click(form, "Старт");
                 playing = main.playerTrack.FileName;
                 ContextMenuStrip menu = Ui.Get<ContextMenuStrip>(form, "contextMenuStripDataGridView");
                 foreach (string item in new[] { "toolStripMenuItemCopy", "toolStripMenuItemPaste" })
                     Ui.Call(form, "contextMenuStripDataGridView_ItemClicked", menu, new ToolStripItemClickedEventArgs(menu.Items[item]));
+                // the current row changes with two rows selected: the slider follows it and writes nothing
+                DataGridView grid = Ui.Get<DataGridView>(form, "dataGridViewPrewMelody");
+                SortableBindingList<TrackScheduleNote> list = (SortableBindingList<TrackScheduleNote>)grid.DataSource;
+                grid.CurrentCell = grid[0, 1];
+                list[1].volume = 80;
+                Select(grid, 0, 1);
+                Ui.Call(form, "dataGridViewPrewMelody_CurrentCellChanged", grid, EventArgs.Empty);
+                volumes = list.Select(note => (int)note.volume).Concat(new[] { slider.Value }).ToArray();
                 Ui.Click(form, "OK");
             }, Ui.Pick(pre));
             Assert.Equal(pre, playing);
+            Assert.Equal(new[] { 50, 80, 80 }, volumes);
             ComboBox combo = Ui.Get<ComboBox>(main, "comboBoxListOfPrewMelody");
             Assert.Equal(new[] { "Отсутствует", "pre", "pre" }, combo.Items.Cast<string>());
 
@@ -540,35 +552,44 @@ public class JobTests
         {
             string alarm = Ui.Wav("bell", 1);
             Point at = Point.Empty;
-            bool apart = false;
+            bool apart = true, onDefault = true;
+            Mixer mixer = new Mixers().Playback;
+            mixer.DeviceId = 1;
+            int third = (int)mixer.UserLines[2].Id;
+            // a device saved earlier and gone since: the dialog opens on Default
+            main.mMixers.Playback.DeviceId = 2;
+            Action<Form> devices = dialog =>
+            {
+                Func<bool> below = () => Ui.Controls(dialog).Where(c => c is ComboBox || c is Button).All(c => c.Top >= Ui.Controls(dialog).OfType<CheckBox>().Max(box => box.Bottom));
+                ComboBox combo = Ui.Controls(dialog).OfType<ComboBox>().Single();
+                apart &= below();
+                onDefault &= combo.SelectedIndex == 0;
+                combo.SelectedIndex = 2;
+                apart &= below();
+                CheckBox box = Ui.Controls(dialog).OfType<CheckBox>().ElementAt(2);
+                box.Checked = true;
+                Ui.Call(box, "OnClick", EventArgs.Empty);
+                Ui.Click(dialog, "OK");
+            };
+            // the dialog opened twice: the line chosen the first time keeps its Id
             List<string> seen = Ui.Answer(() => Ui.Click(main, "Настройки"), Ui.Fill("OK", "12345"), settings =>
             {
                 at = settings.Location;
                 Ui.Click(settings, "Выбрать устройство для оповещения");
+                Ui.Click(settings, "Выбрать устройство для оповещения");
                 Ui.Click(settings, "Выбрать трек для кнопки \"Авария\"");
                 Ui.Controls(settings).OfType<CheckBox>().Single().Checked = true;
                 Ui.Click(settings, "Применить и сохранить");
-            }, devices =>
-            {
-                Func<bool> below = () => Ui.Controls(devices).Where(c => c is ComboBox || c is Button).All(c => c.Top >= Ui.Controls(devices).OfType<CheckBox>().Max(box => box.Bottom));
-                apart = below();
-                Ui.Controls(devices).OfType<ComboBox>().Single().SelectedIndex = 2;
-                apart &= below();
-                CheckBox third = Ui.Controls(devices).OfType<CheckBox>().ElementAt(2);
-                third.Checked = true;
-                Ui.Call(third, "OnClick", EventArgs.Empty);
-                Ui.Click(devices, "OK");
-            }, warning => warning.Close(), Ui.Pick(alarm));
+            }, devices, warning => warning.Close(), devices, warning => warning.Close(), Ui.Pick(alarm));
             Assert.Contains("Необходимо заново сделать выбор устройства", seen);
             Assert.Equal(new Point(main.Left + 30, main.Top + 30), at);
             Assert.True(apart);
-            Mixer mixer = new Mixers().Playback;
-            mixer.DeviceId = 1;
+            Assert.True(onDefault);
             Assert.Same(mixer.UserLines[2], main.selectedLine);
             Assert.True(main.selectedLine.Mute);
             Assert.Equal(alarm, main.alarmTrackPath);
             RegistryKey reg = Application.UserAppDataRegistry;
-            Assert.Equal(new object[] { 1, (int)mixer.UserLines[2].Id }, new[] { reg.GetValue("deviceId"), reg.GetValue("selectedLineId") });
+            Assert.Equal(new object[] { 1, third }, new[] { reg.GetValue("deviceId"), reg.GetValue("selectedLineId") });
             RegistryKey run = Registry.LocalMachine.OpenSubKey(RunKey, true);
             Assert.Equal(Application.ExecutablePath, run.GetValue(Product));
             run.DeleteValue(Product);
@@ -602,6 +623,8 @@ public class JobTests
             Add(main, Ui.Wav("kept", 1));
             Ui.Answer(() => Ui.Click(main, "Настройки"), Ui.Fill("OK", "12345"), settings => Ui.Click(settings, "Сохранить расписание"), Ui.Pick(file));
             Assert.True(File.Exists(file));
+            string failed = Path.Combine("/proc", "schedule.app");
+            Assert.Contains(Ui.Answer(() => Ui.Click(main, "Настройки"), Ui.Fill("OK", "12345"), settings => Ui.Click(settings, "Сохранить расписание"), Ui.Pick(failed)), text => text.Contains(failed));
             Day(main).Clear();
             Ui.Answer(() => Ui.Click(main, "Настройки"), Ui.Fill("OK", "12345"), settings => Ui.Click(settings, "Загрузить расписание"), Ui.Pick(file));
             Assert.Equal(new[] { "kept" }, Names(main));
@@ -642,6 +665,7 @@ public class JobTests
             Ui.Exit(main);
             main = Ui.Start();
             Assert.Equal(new object[] { 12345, alarm }, new object[] { Ui.Get<TrackBar>(main, "trackBarMicLevel").Value, main.alarmTrackPath });
+            Assert.Equal(new[] { "p1", "p2" }, Names(main));
         }
         finally { Ui.Exit(main); }
     }

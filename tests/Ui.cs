@@ -60,7 +60,8 @@ static class Ui
     }
 
     // Runs the action; each modal form that opens meanwhile goes to the next answer, or is closed
-    // when none is left. Returns the texts of the message boxes and the titles of other forms.
+    // when none is left. Returns the texts of the message boxes, the titles of other forms and the
+    // messages of answers that threw.
     public static List<string> Answer(Action action, params Action<Form>[] answers)
     {
         List<string> seen = new List<string>();
@@ -77,7 +78,12 @@ static class Ui
             FieldInfo text = form.GetType().GetField("msgbox_text", Any);
             seen.Add(text != null ? (string)text.GetValue(form) : form.Text);
             Action<Form> answer = queue.Count > 0 ? queue.Dequeue() : f => f.Close();
-            form.BeginInvoke((MethodInvoker)(() => answer(form)));
+            // an answer that throws closes its form, so the test fails instead of waiting on it
+            form.BeginInvoke((MethodInvoker)(() =>
+            {
+                try { answer(form); }
+                catch (Exception e) { seen.Add(e.Message); form.Close(); }
+            }));
         };
         timer.Start();
         try { action(); }
