@@ -28,16 +28,16 @@ namespace Week_Scheduler {
 		string fileIsNotExist_ = "";
 		string startTimeCollision_ = "";
 		bool alarmingFlag = false;
-		int previewVolumeRight=0, previewVolumeLeft = 0;
-		int previewPlayerVolume;
-		bool previewMute;
+		int prevVolumeRight=0, prevVolumeLeft = 0;
+		int prevPlayerVolume;
+		bool prevMute;
 		bool systemShutdown;
 		bool _closeMainForm;
 		string[] rusDayOfWeeks = { "Понедельник", "Вторник", "Среда", "Четверг", "Пятница", "Суббота", "Воскресенье" };
 		int prevVolumeValue = 0;
 		bool mainFormStartedDayOfWeek = false;
 		bool mainFormStarted = false;
-		Color previewBackColor_;
+		Color prevBackColor_;
 		PrewMelodyForm prewMelodyForm = null;
 		bool playingComplete = true;
 		SettingsForm settingsForm = null;
@@ -131,18 +131,18 @@ namespace Week_Scheduler {
 						int volume = 0;
 						if( line.Channels != 2 ) {
 							volume = line.Volume;
-							previewVolumeRight = volume;
-							previewVolumeLeft = volume;
+							prevVolumeRight = volume;
+							prevVolumeLeft = volume;
 						}
 						else {
 							line.Channel = Channel.Left;
 							int left = line.Volume;
 							line.Channel = Channel.Right;
 							int right = line.Volume;
-							previewVolumeRight = right;
-							previewVolumeLeft = left;
+							prevVolumeRight = right;
+							prevVolumeLeft = left;
 						}
-						previewMute = line.Mute;
+						prevMute = line.Mute;
 						break;
 					}
 				}
@@ -170,10 +170,10 @@ namespace Week_Scheduler {
 				RegistryKey reg = Application.UserAppDataRegistry;
 				reg.SetValue( "micLevel", trackBarMicLevel.Value );
 				selectedLine.Channel = Channel.Right;
-				selectedLine.Volume = previewVolumeRight;
+				selectedLine.Volume = prevVolumeRight;
 				selectedLine.Channel = Channel.Left;
-				selectedLine.Volume = previewVolumeLeft;
-				selectedLine.Mute = previewMute;
+				selectedLine.Volume = prevVolumeLeft;
+				selectedLine.Mute = prevMute;
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace Week_Scheduler {
 			System.Windows.Forms.Button button = ( Button )sender;
 			if( selectedLine != null ) {
 				if( selectedLine.Mute ) {
-					previewPlayerVolume = playerTrack.VolumeAll;
+					prevPlayerVolume = playerTrack.VolumeAll;
 					playerTrack.VolumeAll = 0;
 					selectedLine.Mute = false;
 					button.BackColor = Color.FromArgb( 64, 200, 64 );
@@ -224,7 +224,7 @@ namespace Week_Scheduler {
 				}
 				else {
 					selectedLine.Mute = true;
-					playerTrack.VolumeAll = previewPlayerVolume;
+					playerTrack.VolumeAll = prevPlayerVolume;
 					button.BackColor = SystemColors.Control;
 					button.FlatStyle = FlatStyle.Standard;
 				}
@@ -1213,11 +1213,11 @@ namespace Week_Scheduler {
 
 
 		//-----раскраска строки(код вызывается только в обработчике RowPrePaint)
-		Color previewBackColor {
-			get { return previewBackColor_; }
+		Color prevBackColor {
+			get { return prevBackColor_; }
 			set {
 				if( (value != Color.LightSalmon) && (value != Color.Red) && (value != Color.Yellow) )
-						previewBackColor_ = value;
+						prevBackColor_ = value;
 			}
 		}
 
@@ -1228,23 +1228,23 @@ namespace Week_Scheduler {
 			if( e.RowIndex >= 0 && e.RowIndex < dataGridViewSource.Count ) {
 				// отмечаем строку, которая проигрывается
 				if( dataGridViewSource[e.RowIndex].trackIsPlaying ) {
-					previewBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
+					prevBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
 					dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor = System.Drawing.Color.LightSalmon;
 					dataGridView.Rows[e.RowIndex].DefaultCellStyle.Font = new Font( dataGridView.Font, FontStyle.Bold );
 				}
 				// отмечаем строку, которая отсутствует на диске
 				else if( !dataGridViewSource[e.RowIndex].trackIsExist ) {
-					previewBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
+					prevBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
 					dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor = System.Drawing.Color.Red;
 				}
 				// отмечаем строку, которая имеет конфликт
 				else if( dataGridViewSource[e.RowIndex].trackIsConflicted ) {
-					previewBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
+					prevBackColor = dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor;
 					dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor = System.Drawing.Color.Yellow;
 				}
 				// Возвращение отрисовки строки в прежнее состояние, только при условии, что не найдено файла, не проигрывтся и нет конфликтов
 				else {
-					dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor = previewBackColor;
+					dataGridView.Rows[e.RowIndex].DefaultCellStyle.BackColor = prevBackColor;
 					dataGridView.Rows[e.RowIndex].DefaultCellStyle.Font = dataGridView.Font;
 				}
 			}
