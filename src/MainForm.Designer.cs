@@ -58,7 +58,7 @@ namespace Week_Scheduler {
 		int currentSecond, currentDayOfWeek;
 		bool lastKeyExist;
 		List<ScheduleForDayOfWeek> tracksNotes;
-		SortableBindingList<TrackScheduleNote> previewMelodies;
+		SortableBindingList<TrackScheduleNote> prewMelodies;
 		bool deleteFromResourceDataPastedItems = false;
 		int currentSelectedDayOfWeek;
 		public Player playerTrack;
@@ -1187,7 +1187,7 @@ namespace Week_Scheduler {
 		private void comboBoxListOfPrewMelody_SelectedIndexChanged( object sender, EventArgs e ) {
 			ComboBox comboBox = ( ComboBox )sender;
 			int index = comboBox.SelectedIndex;
-			SetPreviewMelodyForSelectedNote( index );
+			SetPrewMelodyForSelectedNote( index );
 		}
 
 		private void checkBoxEnableScheduleForDayOfWeek_CheckedChanged( object sender, EventArgs e ) {
@@ -1425,16 +1425,16 @@ namespace Week_Scheduler {
 		private void buttonEditListOfPrewMelody_Click( object sender, EventArgs e ) {
 
 			if( prewMelodyForm == null ) {
-				prewMelodyForm = new PrewMelodyForm( previewMelodies, this );
+				prewMelodyForm = new PrewMelodyForm( prewMelodies, this );
 				try {
 					prewMelodyForm.ShowDialog();
-					UpdatePreviewMelodiesControl();
+					UpdatePrewMelodiesControl();
 				}
 				finally {
 					prewMelodyForm.Dispose();
 					prewMelodyForm = null;
 				}
-				foreach( TrackScheduleNote prew in previewMelodies ) {
+				foreach( TrackScheduleNote prew in prewMelodies ) {
 					foreach( ScheduleForDayOfWeek stn in tracksNotes ) {
 						foreach( TrackScheduleNote track in stn.tracksNotesForDayOfWeek ) {
 							if( track.prewMelodyPath == prew.trackPath ) {
@@ -1699,7 +1699,7 @@ namespace Week_Scheduler {
 
 		private void InitDataService() {
 			tracksNotes = new List<ScheduleForDayOfWeek>();
-			previewMelodies = new SortableBindingList<TrackScheduleNote>();
+			prewMelodies = new SortableBindingList<TrackScheduleNote>();
 			playerTrack = new Player();
 			audioFilePropertier = new Player();
 			currTrack = new TrackScheduleNote();
@@ -1777,7 +1777,7 @@ namespace Week_Scheduler {
 				stream = File.Open( filePath, FileMode.Open );
 				System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 
-				previewMelodies.Clear();
+				prewMelodies.Clear();
 
 				for( int i = 0; i < tracksNotes.Count; i++ ) {
 					tracksNotes[i].tracksNotesForDayOfWeek.Clear();
@@ -1796,7 +1796,7 @@ namespace Week_Scheduler {
 				for( int i = 0; i < count; i++ ) {
 					TrackScheduleNote note = new TrackScheduleNote();
 					note = ( TrackScheduleNote )bf.Deserialize( stream );
-					previewMelodies.Add( note );
+					prewMelodies.Add( note );
 				}
 				checkBoxDisableSheduller.Checked = ( bool )bf.Deserialize( stream );
 				stream.Close();
@@ -1809,7 +1809,7 @@ namespace Week_Scheduler {
 				}
 			}
 
-			UpdatePreviewMelodiesControl();
+			UpdatePrewMelodiesControl();
 		}
 
 		private void SaveSettings() {
@@ -1833,9 +1833,9 @@ namespace Week_Scheduler {
 					bf.Serialize( stream, stn.isLocked );
 				}
 
-				count = previewMelodies.Count;
+				count = prewMelodies.Count;
 				bf.Serialize( stream, count );
-				foreach( TrackScheduleNote note in previewMelodies ) {
+				foreach( TrackScheduleNote note in prewMelodies ) {
 					bf.Serialize( stream, note );
 				}
 				bf.Serialize( stream, checkBoxDisableSheduller.Checked );
@@ -1891,7 +1891,7 @@ namespace Week_Scheduler {
 					}
 					rowIndex++;
 				}
-				foreach( TrackScheduleNote track in previewMelodies ) {
+				foreach( TrackScheduleNote track in prewMelodies ) {
 					track.trackIsExist = true;
 					if( !File.Exists( track.trackPath ) ) {
 						fileIsNotExist_ = fileIsNotExist_ + "Ошибка в таблице предварительных мелодий - файл ";
@@ -2162,7 +2162,7 @@ namespace Week_Scheduler {
 			}
 		}
 
-		private void SetPreviewMelodyForSelectedNote( int indexOfSelectedPrewMelody ) {
+		private void SetPrewMelodyForSelectedNote( int indexOfSelectedPrewMelody ) {
 			foreach( DataGridViewRow rows in dataGridViewSchedule.SelectedRows ) {
 				TrackScheduleNote note = GetTrackNote( rows.Index );
 				if( note != null ) {
@@ -2173,7 +2173,7 @@ namespace Week_Scheduler {
 						note.prewMelodyVolume = 100;
 					}
 					else {
-						TrackScheduleNote prewMelody = previewMelodies[indexOfSelectedPrewMelody - 1];
+						TrackScheduleNote prewMelody = prewMelodies[indexOfSelectedPrewMelody - 1];
 						if( prewMelody != null ) {
 							note.prewMelodyName = prewMelody.trackName;
 							note.prewMelodyPath = prewMelody.trackPath;
@@ -2255,10 +2255,10 @@ namespace Week_Scheduler {
 		/// <summary>
 		/// Обновить параметры предварительных мелодий
 		/// </summary>
-		private void UpdatePreviewMelodiesControl() {
+		private void UpdatePrewMelodiesControl() {
 			comboBoxListOfPrewMelody.Items.Clear();
 			comboBoxListOfPrewMelody.Items.Add( "Отсутствует" );
-			foreach( TrackScheduleNote note in previewMelodies ) {
+			foreach( TrackScheduleNote note in prewMelodies ) {
 				comboBoxListOfPrewMelody.Items.Add( note.trackName );
 			}
 		}

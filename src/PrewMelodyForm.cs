@@ -13,7 +13,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace Week_Scheduler
 {
     /// <summary>
-    /// Window for auditioning and editing the preview track list. Playback, clipboard, drag and
+    /// Window for auditioning and editing the pre-melody list. Playback, clipboard, drag and
     /// drop, adding and removing are all handed to MainForm. The grid is bound to the list passed
     /// in, so every edit changes the caller's list in place.
     /// </summary>
@@ -38,8 +38,7 @@ namespace Week_Scheduler
         private System.Windows.Forms.Button buttonExit;
 
         private MainForm mainForm = null;
-        private SortableBindingList<TrackScheduleNote> previewMelodies;
-        private TrackScheduleNote currPreviewMelodie;
+        private SortableBindingList<TrackScheduleNote> prewMelodies;
 
         protected override void Dispose(bool disposing)
         {
@@ -143,7 +142,7 @@ namespace Week_Scheduler
             this.trackBarVolume.TabIndex = 12;
             this.trackBarVolume.TickFrequency = 10;
             this.trackBarVolume.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
-            this.trackBarVolume.Scroll += new System.EventHandler(this.trackBarVolume_ValueChanged);
+            this.trackBarVolume.Scroll += new System.EventHandler(this.trackBarVolume_Scroll);
             // 
             // pictureBoxVolume
             // 
@@ -277,8 +276,7 @@ namespace Week_Scheduler
         {
             mainForm = form;
             this.Icon = mainForm.Icon;
-            previewMelodies = dataSource;
-            currPreviewMelodie = new TrackScheduleNote();
+            prewMelodies = dataSource;
             InitializeComponent();
 
             // Only the three columns defined below are shown; each binds to a TrackScheduleNote
@@ -320,7 +318,7 @@ namespace Week_Scheduler
             dataGridViewPrewMelody.KeyUp += new KeyEventHandler(mainForm.dataGridView_KeyUp);
 
             // Bound last so the hand-made columns already exist when the data arrives.
-            dataGridViewPrewMelody.DataSource = previewMelodies;
+            dataGridViewPrewMelody.DataSource = prewMelodies;
         }
 
         //D&D
@@ -356,7 +354,7 @@ namespace Week_Scheduler
 
         private void buttonPlaySelectedTrack_Click(object sender, EventArgs e)
         {
-            TrackScheduleNote note = this.GetSelectedPreviewMelody();
+            TrackScheduleNote note = this.GetSelectedPrewMelody();
             if (note == null)
                 return;
 
@@ -374,7 +372,7 @@ namespace Week_Scheduler
         }
 
         //Смена громкости
-        private void trackBarVolume_ValueChanged(object sender, EventArgs e)
+        private void trackBarVolume_Scroll(object sender, EventArgs e)
         {
             TrackBar tb = (TrackBar)sender;
             // Converts the slider position to a 0-100 percentage with integer division, e.g. 45 *
@@ -417,17 +415,17 @@ namespace Week_Scheduler
         }
 
         //Получение выбранной в таблице мелодии предварительного расписания
-        private TrackScheduleNote GetSelectedPreviewMelody()
+        private TrackScheduleNote GetSelectedPrewMelody()
         {
             // CurrentCell is null when nothing is selected. The row index is used directly as the
-            // list index, which relies on the grid being bound straight to previewMelodies.
+            // list index, which relies on the grid being bound straight to prewMelodies.
             if (dataGridViewPrewMelody.CurrentCell == null)
                 return null;
 
-            if (previewMelodies.Count == 0)
+            if (prewMelodies.Count == 0)
                 return null;
 
-            return previewMelodies[dataGridViewPrewMelody.CurrentRow.Index];
+            return prewMelodies[dataGridViewPrewMelody.CurrentRow.Index];
         }
 
         //Получение выбранной в расписании мелодии
@@ -436,7 +434,7 @@ namespace Week_Scheduler
             if (dataGridViewPrewMelody.CurrentCell == null)
                 return null;
 
-            if (previewMelodies.Count == 0)
+            if (prewMelodies.Count == 0)
                 return null;
 
             return this.GetTrackNote(dataGridViewPrewMelody.CurrentRow.Index);
@@ -446,10 +444,10 @@ namespace Week_Scheduler
         private TrackScheduleNote GetTrackNote(int index)
         {
             // An index past the end returns null instead of throwing.
-            if (previewMelodies.Count <= index)
+            if (prewMelodies.Count <= index)
                 return null;
 
-            return previewMelodies[index];
+            return prewMelodies[index];
         }
 
         //Смена громкости выбранных треков

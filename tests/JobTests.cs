@@ -644,7 +644,7 @@ public class JobTests
         {
             Add(main, Ui.Wav("p1", 1), Ui.Wav("p2", 2));
             Day(main)[1].prewMelodyPath = pre;
-            Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "previewMelodies").Add(new TrackScheduleNote { trackName = "pre", trackPath = pre });
+            Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "prewMelodies").Add(new TrackScheduleNote { trackName = "pre", trackPath = pre });
             Week(main)[other].isActive = false;
             Week(main)[other].isLocked = true;
             Week(main)[today].isLocked = true;
@@ -655,7 +655,7 @@ public class JobTests
             Assert.Equal(new[] { "p1", "p2" }, Names(main));
             Assert.Equal(new[] { null, pre }, Day(main).Select(note => note.prewMelodyPath));
             Assert.Equal(new[] { 0.0, 2000.0 }, Day(main).Select(note => Ms(note.startTimeOfTrack)));
-            Assert.Equal("pre", Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "previewMelodies").Single().trackName);
+            Assert.Equal("pre", Ui.Get<SortableBindingList<TrackScheduleNote>>(main, "prewMelodies").Single().trackName);
             Assert.Equal(new[] { false, true, true }, new[] { Week(main)[other].isActive, Week(main)[other].isLocked, Week(main)[today].isLocked });
             Assert.True(Ui.Get<CheckBox>(main, "checkBoxDisableSheduller").Checked);
 
