@@ -35,7 +35,7 @@ namespace Week_Scheduler
             this.button_ChangePassword = new System.Windows.Forms.Button();
             this.buttonSelectAndBindDevice = new System.Windows.Forms.Button();
             this.buttonSelectAlarmingTack = new System.Windows.Forms.Button();
-            this.buttonLoadSсhedule = new System.Windows.Forms.Button();
+            this.buttonLoadSchedule = new System.Windows.Forms.Button();
             this.buttonSaveSchedule = new System.Windows.Forms.Button();
             this.groupBox_AutoStartSettings.SuspendLayout();
             this.SuspendLayout();
@@ -113,15 +113,15 @@ namespace Week_Scheduler
             this.buttonSelectAlarmingTack.UseVisualStyleBackColor = true;
             this.buttonSelectAlarmingTack.Click += new System.EventHandler(this.buttonSelectAlarmingTack_Click);
             // 
-            // buttonLoadSсhedule
+            // buttonLoadSchedule
             // 
-            this.buttonLoadSсhedule.Location = new System.Drawing.Point(12, 150);
-            this.buttonLoadSсhedule.Name = "buttonLoadSсhedule";
-            this.buttonLoadSсhedule.Size = new System.Drawing.Size(131, 23);
-            this.buttonLoadSсhedule.TabIndex = 39;
-            this.buttonLoadSсhedule.Text = "Загрузить расписание";
-            this.buttonLoadSсhedule.UseVisualStyleBackColor = true;
-            this.buttonLoadSсhedule.Click += new System.EventHandler(this.buttonLoadSсhedule_Click);
+            this.buttonLoadSchedule.Location = new System.Drawing.Point(12, 150);
+            this.buttonLoadSchedule.Name = "buttonLoadSchedule";
+            this.buttonLoadSchedule.Size = new System.Drawing.Size(131, 23);
+            this.buttonLoadSchedule.TabIndex = 39;
+            this.buttonLoadSchedule.Text = "Загрузить расписание";
+            this.buttonLoadSchedule.UseVisualStyleBackColor = true;
+            this.buttonLoadSchedule.Click += new System.EventHandler(this.buttonLoadSchedule_Click);
             // 
             // buttonSaveSchedule
             // 
@@ -140,7 +140,7 @@ namespace Week_Scheduler
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(295, 238);
             this.Controls.Add(this.buttonSaveSchedule);
-            this.Controls.Add(this.buttonLoadSсhedule);
+            this.Controls.Add(this.buttonLoadSchedule);
             this.Controls.Add(this.buttonSelectAlarmingTack);
             this.Controls.Add(this.buttonSelectAndBindDevice);
             this.Controls.Add(this.button_ChangePassword);
@@ -168,7 +168,7 @@ namespace Week_Scheduler
         private System.Windows.Forms.Button button_ChangePassword;
         private System.Windows.Forms.Button buttonSelectAndBindDevice;
         private System.Windows.Forms.Button buttonSelectAlarmingTack;
-        private System.Windows.Forms.Button buttonLoadSсhedule;
+        private System.Windows.Forms.Button buttonLoadSchedule;
         private System.Windows.Forms.Button buttonSaveSchedule;
     }
 }

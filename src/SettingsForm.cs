@@ -25,10 +25,10 @@ namespace Week_Scheduler
         {
             get
             {
-                RegistryKey TTaR_HKCU = Application.UserAppDataRegistry;
+                RegistryKey reg = Application.UserAppDataRegistry;
                 try
                 {
-                    _password = (String)TTaR_HKCU.GetValue("password");
+                    _password = (String)reg.GetValue("password");
                 }
                 catch
                 {}
@@ -37,7 +37,7 @@ namespace Week_Scheduler
                     if (_password == null)
                     {
                         _password = "12345";
-                        TTaR_HKCU.SetValue("password", _password);
+                        reg.SetValue("password", _password);
                     }
 
                 }
@@ -47,8 +47,8 @@ namespace Week_Scheduler
             set
             {
                 _password = value;
-                RegistryKey TTaR_HKCU = Application.UserAppDataRegistry;
-                TTaR_HKCU.SetValue("password", _password);
+                RegistryKey reg = Application.UserAppDataRegistry;
+                reg.SetValue("password", _password);
             }
 
         }
@@ -208,9 +208,9 @@ namespace Week_Scheduler
 
 
 
-            RegistryKey TTaR_HKCU = Application.UserAppDataRegistry;
-            TTaR_HKCU.SetValue("deviceId", mainform.mMixers.Playback.DeviceId);
-            TTaR_HKCU.SetValue("selectedLineId", (int)mainform.selectedLine.Id);
+            RegistryKey reg = Application.UserAppDataRegistry;
+            reg.SetValue("deviceId", mainform.mMixers.Playback.DeviceId);
+            reg.SetValue("selectedLineId", (int)mainform.selectedLine.Id);
 
 
             Close();
@@ -271,7 +271,7 @@ namespace Week_Scheduler
             }
         }
 
-        private void buttonLoadSсhedule_Click(object sender, EventArgs e)
+        private void buttonLoadSchedule_Click(object sender, EventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.RestoreDirectory = true;
