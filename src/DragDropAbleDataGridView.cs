@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Week_Scheduler {
 	// Перетаскивание и копирование внутри одного грида
 	class DragDropAbleDataGridView: DataGridView {
-		Rectangle grebpRect = new Rectangle( new Point( 0, 0 ), SystemInformation.DragSize );
+		Rectangle dragBoxFromMouseDown = new Rectangle( new Point( 0, 0 ), SystemInformation.DragSize );
 		static readonly bool mono = Type.GetType( "Mono.Runtime" ) != null;
 
 		protected override void OnDataSourceChanged( EventArgs e ) {
@@ -35,11 +35,11 @@ namespace Week_Scheduler {
 			base.OnMouseDown( e );
 			if( e.Clicks == 1 ) {
 				if( this.HitTest(e.X, e.Y).RowIndex >= 0) {
-					grebpRect = new Rectangle( new Point( e.X - ( SystemInformation.DragSize.Width / 2 ),
+					dragBoxFromMouseDown = new Rectangle( new Point( e.X - ( SystemInformation.DragSize.Width / 2 ),
 						    e.Y - ( SystemInformation.DragSize.Height / 2 ) ), SystemInformation.DragSize );
 				}
 				else {
-					grebpRect = Rectangle.Empty;
+					dragBoxFromMouseDown = Rectangle.Empty;
 				}
 			}
 		}
@@ -62,10 +62,10 @@ namespace Week_Scheduler {
 
 		protected override void OnMouseMove( MouseEventArgs e ) {
 			base.OnMouseMove( e );
-			if( ( e.Button == MouseButtons.Left ) && ( grebpRect != Rectangle.Empty ) &&
-				!grebpRect.Contains( e.X, e.Y ) ) {
+			if( ( e.Button == MouseButtons.Left ) && ( dragBoxFromMouseDown != Rectangle.Empty ) &&
+				!dragBoxFromMouseDown.Contains( e.X, e.Y ) ) {
 				
-					DragDropEffects dde1 = this.DoDragDrop( this.CurrentRow, DragDropEffects.Move );
+					this.DoDragDrop( this.CurrentRow, DragDropEffects.Move );
 			}
 		}
 	}

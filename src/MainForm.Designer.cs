@@ -1997,14 +1997,14 @@ namespace Week_Scheduler {
 
 		public void AddTracks( DataGridView dataGridView ) {
 
-			OpenFileDialog openFileDialog2 = new OpenFileDialog();
-			openFileDialog2.RestoreDirectory = true;
-			openFileDialog2.Multiselect = true;
-			openFileDialog2.Filter = "Все поддерживаемые типы (*.mp3;*.wav;*.wma)|*.mp3;*.wav;*.wma" +
+			OpenFileDialog openFileDialog = new OpenFileDialog();
+			openFileDialog.RestoreDirectory = true;
+			openFileDialog.Multiselect = true;
+			openFileDialog.Filter = "Все поддерживаемые типы (*.mp3;*.wav;*.wma)|*.mp3;*.wav;*.wma" +
 			"|MPEG аудиофайлы (*.mp3)|*.mp3|WAV аудиофайлы (*.wav)|*.wav|Windows Media Audio файлы (*.wma)|*.wma|All files (*.*)|*.*";
-			openFileDialog2.FilterIndex = 1;
-			if( openFileDialog2.ShowDialog() == DialogResult.OK ) {
-				string[] fileNames = openFileDialog2.FileNames;
+			openFileDialog.FilterIndex = 1;
+			if( openFileDialog.ShowDialog() == DialogResult.OK ) {
+				string[] fileNames = openFileDialog.FileNames;
 				if( fileNames.Length == 0 ) {
 					return;
 				}

@@ -20,7 +20,7 @@ namespace Week_Scheduler
 
         //Элементы формы
         private ComboBox cboOutputDevices;
-        private Button buttonCancel;
+        private Button buttonOK;
         private Label[] lblArray;
         private CheckBox[] chkBoxSelectArray;
 
@@ -38,7 +38,7 @@ namespace Week_Scheduler
         private void InitializeComponent()
         {
             this.cboOutputDevices = new System.Windows.Forms.ComboBox();
-            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonOK = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // cboOutputDevices
@@ -50,16 +50,16 @@ namespace Week_Scheduler
             this.cboOutputDevices.Size = new System.Drawing.Size(192, 21);
             this.cboOutputDevices.TabIndex = 2;
             // 
-            // buttonCancel
+            // buttonOK
             // 
-            this.buttonCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonCancel.Location = new System.Drawing.Point(351, 68);
-            this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(82, 23);
-            this.buttonCancel.TabIndex = 4;
-            this.buttonCancel.Text = "OK";
-            this.buttonCancel.UseVisualStyleBackColor = true;
-            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonOK.Location = new System.Drawing.Point(351, 68);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(82, 23);
+            this.buttonOK.TabIndex = 4;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
             // 
             // PlayBackControls
             // 
@@ -67,7 +67,7 @@ namespace Week_Scheduler
             this.AutoSize = true;
             this.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.ClientSize = new System.Drawing.Size(445, 103);
-            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonOK);
             this.Controls.Add(this.cboOutputDevices);
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(2000, 520);
@@ -92,7 +92,7 @@ namespace Week_Scheduler
             // Mono leaves controls anchored only to the bottom out of an AutoSize form's size, and
             // then moves them up over the lines; there they are anchored to the top instead.
             if (Type.GetType("Mono.Runtime") != null)
-                cboOutputDevices.Anchor = buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                cboOutputDevices.Anchor = buttonOK.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.LoadComboSettings();
             this.LoadLines(MixerType.PlayBackLine);
             cboOutputDevices.SelectedIndexChanged += new EventHandler(cboOutputDevices_SelectedIndexChanged);
@@ -166,12 +166,12 @@ namespace Week_Scheduler
                 // Switches the shared Mixers to the chosen device so UserLines lists that device's
                 // lines.
                 mMixers.Playback.DeviceId = ((MixerDetail)cboOutputDevices.SelectedItem).DeviceId;
-                MixerLines devices = mMixers.Playback.UserLines;
-                lblArray = new Label[devices.Count]; //Линии отображенные для выбора
-                chkBoxSelectArray = new CheckBox[devices.Count];
-                for (int i = 0; i < devices.Count; i++)
+                MixerLines lines = mMixers.Playback.UserLines;
+                lblArray = new Label[lines.Count]; //Линии отображенные для выбора
+                chkBoxSelectArray = new CheckBox[lines.Count];
+                for (int i = 0; i < lines.Count; i++)
                 {
-                    MixerLine _curLine = devices[i];
+                    MixerLine _curLine = lines[i];
 
                     //выводим линии
                     lblArray[i] = new Label();
@@ -195,13 +195,13 @@ namespace Week_Scheduler
                     chkBoxSelectArray[i].Text = "Выбрать";
                     if (selectedLine != null && selectedLine.Id == _curLine.Id)
                         chkBoxSelectArray[i].Checked = true;
-                    chkBoxSelectArray[i].Click += new System.EventHandler(this.PlayBackControls_Click);
+                    chkBoxSelectArray[i].Click += new System.EventHandler(this.chkBoxSelect_Click);
                     this.Controls.Add(chkBoxSelectArray[i]);
                 }
             }
         }
 
-        private void PlayBackControls_Click(object sender, EventArgs e)
+        private void chkBoxSelect_Click(object sender, EventArgs e)
         {
             // Makes the checkboxes act like radio buttons. selectedLine becomes the clicked line
             // whatever its resulting check state.
@@ -217,7 +217,7 @@ namespace Week_Scheduler
             }
         }
 
-        private void buttonCancel_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             this.Close();
         }
