@@ -1578,7 +1578,7 @@ namespace Week_Scheduler {
 						note.startTimeOfTrack = DateTime.MinValue;
 					}
 					else {
-						note.startTimeOfTrack = dataGridViewSource[CurrentIndex - 1].startTimeOfTrack.Add( TimeSpan.FromTicks( dataGridViewSource[CurrentIndex - 1].totalDurationOfTrack.Ticks + 10000000L ) );
+						note.startTimeOfTrack = dataGridViewSource[CurrentIndex - 1].startTimeOfTrack.Add( TimeSpan.FromTicks( dataGridViewSource[CurrentIndex - 1].totalDurationOfTrack.Ticks + TimeSpan.TicksPerSecond ) );
 					}
 					dataGridViewSource.Insert( CurrentIndex, note );
 					CurrentIndex++;
@@ -1766,7 +1766,7 @@ namespace Week_Scheduler {
 		}
 
 		private void LoadSettings() {
-			LoadSettings( Application.StartupPath + @"\AppData.app" );
+			LoadSettings( Application.StartupPath + @"\" + setFile );
 		}
 
 		public void LoadSettings(string filePath) {
@@ -1813,7 +1813,7 @@ namespace Week_Scheduler {
 		}
 
 		private void SaveSettings() {
-			SaveSettings( Application.StartupPath + @"\AppData.app" );
+			SaveSettings( Application.StartupPath + @"\" + setFile );
 		}
 
 		public void SaveSettings(string filePath) {
@@ -2222,9 +2222,9 @@ namespace Week_Scheduler {
 							}
 							else {
 								TrackScheduleNote prevcurrentNote = dataGridViewSource[IndexFocussed - 1];
-								DateTime startEndTime = prevcurrentNote.startTimeOfTrack.Add( TimeSpan.FromTicks( prevcurrentNote.totalDurationOfTrack.Ticks + 10000000L ) );
-								if( startEndTime.Ticks < 864000000000L ) {
-									currntNote.startTimeOfTrack = prevcurrentNote.startTimeOfTrack.Add( TimeSpan.FromTicks( prevcurrentNote.totalDurationOfTrack.Ticks + 10000000L ) );
+								DateTime startEndTime = prevcurrentNote.startTimeOfTrack.Add( TimeSpan.FromTicks( prevcurrentNote.totalDurationOfTrack.Ticks + TimeSpan.TicksPerSecond ) );
+								if( startEndTime.Ticks < TimeSpan.TicksPerDay ) {
+									currntNote.startTimeOfTrack = prevcurrentNote.startTimeOfTrack.Add( TimeSpan.FromTicks( prevcurrentNote.totalDurationOfTrack.Ticks + TimeSpan.TicksPerSecond ) );
 								}
 								else {
 									currntNote.startTimeOfTrack = prevcurrentNote.startTimeOfTrack;
@@ -2236,8 +2236,8 @@ namespace Week_Scheduler {
 						TrackScheduleNote previousNote = dataGridViewSource[selectedRowsCount - IndexFocussed - 1];
 						TrackScheduleNote nextNote = dataGridViewSource[selectedRowsCount - IndexFocussed];
 						if( !previousNote.trackIsLocked ) {
-							if( previousNote.totalDurationOfTrack.Ticks + 10000000L < nextNote.startTimeOfTrack.Ticks ) {
-								previousNote.startTimeOfTrack = nextNote.startTimeOfTrack.Subtract( TimeSpan.FromTicks( previousNote.totalDurationOfTrack.Ticks + 10000000L ) );
+							if( previousNote.totalDurationOfTrack.Ticks + TimeSpan.TicksPerSecond < nextNote.startTimeOfTrack.Ticks ) {
+								previousNote.startTimeOfTrack = nextNote.startTimeOfTrack.Subtract( TimeSpan.FromTicks( previousNote.totalDurationOfTrack.Ticks + TimeSpan.TicksPerSecond ) );
 							}
 							else {
 								previousNote.startTimeOfTrack = DateTime.MinValue;
