@@ -238,11 +238,10 @@ namespace Week_Scheduler {
 			if( mAvoidEvents )
 				return;
 
-			MixerLine line = ( MixerLine )selectedLine;
-			TrackBar trackBar = ( TrackBar )trackBarMicLevel;
+			MixerLine line = selectedLine;
 			if( line.Channels != 2 ) {
 				line.Channel = Channel.Mono;
-				line.Volume = ( int )trackBar.Value;
+				line.Volume = trackBarMicLevel.Value;
 			}
 			else {
 				int volume = 0;
@@ -272,21 +271,21 @@ namespace Week_Scheduler {
 				if( balance == 0 ) {
 					//center
 					line.Channel = Channel.Mono;
-					line.Volume = ( int )trackBar.Value;
+					line.Volume = trackBarMicLevel.Value;
 				}
 				else if( balance < 0 ) {
 					//left
 					line.Channel = Channel.Left;
-					line.Volume = ( int )trackBar.Value;
+					line.Volume = trackBarMicLevel.Value;
 					line.Channel = Channel.Right;
-					line.Volume = ( int )((float)trackBar.Value * ( 1 + balance) );
+					line.Volume = ( int )( trackBarMicLevel.Value * ( 1 + balance ) );
 				}
 				else {
 					//right
 					line.Channel = Channel.Right;
-					line.Volume = ( int )trackBar.Value;
+					line.Volume = trackBarMicLevel.Value;
 					line.Channel = Channel.Left;
-					line.Volume = ( int )((float)trackBar.Value * ( 1 - balance) );
+					line.Volume = ( int )( trackBarMicLevel.Value * ( 1 - balance ) );
 				}
 			}
 		}
@@ -294,7 +293,6 @@ namespace Week_Scheduler {
 		public void mMixer_MixerLineChanged( Mixer mixer, MixerLine line ) {
 			mAvoidEvents = true;
 			try {
-				TrackBar trackBar = ( TrackBar )trackBarMicLevel;
 				if( selectedLine != null ) {
 					if( selectedLine == line ) {
 						int volume = 0;
@@ -320,7 +318,7 @@ namespace Week_Scheduler {
 							}
 						}
 						if( volume >= 0 ) {
-							trackBar.Value = volume;
+							trackBarMicLevel.Value = volume;
 						}
 					}
 				}
@@ -1046,14 +1044,7 @@ namespace Week_Scheduler {
 			{
 				if ( key0.GetValue( this.Text ) != null )
 				{
-					MethodInvoker invoker = null;
-
-					if( invoker == null ) {
-						invoker = () => { 
-							this.Hide();
-						};
-					}
-					this.BeginInvoke( invoker );
+					this.BeginInvoke( new MethodInvoker( this.Hide ) );
 				}
 			}
 			catch{ }
@@ -1143,7 +1134,7 @@ namespace Week_Scheduler {
 			StringFormat drawFormat = new StringFormat();
 			drawFormat.Alignment = StringAlignment.Center;
 			drawFormat.LineAlignment = StringAlignment.Center;
-			g.DrawString( tabControl.TabPages[e.Index].Text, tabFont, textBrush, textRect, new StringFormat( drawFormat ) );
+			g.DrawString( tabControl.TabPages[e.Index].Text, tabFont, textBrush, textRect, drawFormat );
 		}
 
 		private void tabControlWeekDays_SelectedIndexChanged( object sender, EventArgs e ) {
@@ -1328,8 +1319,6 @@ namespace Week_Scheduler {
 		}
 
 		private void dataGridViewSchedule_CurrentCellChanged( object sender, EventArgs e ) {
-			DataGridView dataGridViewSchedule = ( DataGridView )sender;
-
 			if( dataGridViewSchedule.CurrentCell != null ) {
 				if( dataGridViewSchedule.Columns[dataGridViewSchedule.CurrentCell.ColumnIndex].DataPropertyName == "startTimeOfTrack" ) {
 					ShowErrorsAndWarnings( ErrAndWarn.startTimeCollision );
@@ -1339,7 +1328,6 @@ namespace Week_Scheduler {
 
 		private void dataGridViewSchedule_RowEnter( object sender, DataGridViewCellEventArgs e ) {
 			TrackScheduleNote trackNote = GetTrackNote( e.RowIndex );
-			DataGridView dataGridView = ( DataGridView )sender;
 			if( trackNote != null ) {
 				trackBarVolume.Value = trackNote.volume * trackBarVolume.Maximum / 100;
 				prevVolumeValue = trackBarVolume.Value;
@@ -1364,7 +1352,6 @@ namespace Week_Scheduler {
 			}
 
 			DataGridView currDataGridView = ( DataGridView )sender;
-			DataGridViewCell cell = currDataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex];
 			if( currDataGridView.Columns[e.ColumnIndex].DataPropertyName == "startTimeOfTrack" ) {
 				MessageBox.Show( "Задано пустое или недопустимое значение", "Ошибка", MessageBoxButtons.OK, MessageBoxIcon.Error );
 				currDataGridView.CancelEdit();
@@ -1783,8 +1770,7 @@ namespace Week_Scheduler {
 					tracksNotes[i].tracksNotesForDayOfWeek.Clear();
 					count = ( int )bf.Deserialize( stream );
 					for( int j = 0; j < count; j++ ) {
-						TrackScheduleNote note = new TrackScheduleNote();
-						note = ( TrackScheduleNote )bf.Deserialize( stream );
+						TrackScheduleNote note = ( TrackScheduleNote )bf.Deserialize( stream );
 						tracksNotes[i].tracksNotesForDayOfWeek.Add( note );
 					}
 					tracksNotes[i].isActive = ( bool )bf.Deserialize( stream );
@@ -1794,8 +1780,7 @@ namespace Week_Scheduler {
 
 				count = ( int )bf.Deserialize( stream );
 				for( int i = 0; i < count; i++ ) {
-					TrackScheduleNote note = new TrackScheduleNote();
-					note = ( TrackScheduleNote )bf.Deserialize( stream );
+					TrackScheduleNote note = ( TrackScheduleNote )bf.Deserialize( stream );
 					prewMelodies.Add( note );
 				}
 				checkBoxDisableSheduller.Checked = ( bool )bf.Deserialize( stream );

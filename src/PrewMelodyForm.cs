@@ -324,8 +324,7 @@ namespace Week_Scheduler
         //D&D
         private void dataGridViewPrewMelody_DragDrop(object sender, DragEventArgs e)
         {
-            DataGridView dataGridView = (DataGridView)sender;
-            mainForm.dataGridView_DragDrop(dataGridView, e);
+            mainForm.dataGridView_DragDrop(sender, e);
         }
 
         //Действия при смене выделенного трека в списке предварительных мелодий
