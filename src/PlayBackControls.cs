@@ -175,8 +175,7 @@ namespace Week_Scheduler
 
                     //выводим линии
                     lblArray[i] = new Label();
-                    // Each line takes an 85-pixel column: line 2 puts its label at x=170 and its
-                    // checkbox at x=190. The y position shifts by 225 per MixerType value.
+                    // Each line takes an 85-pixel column; the y position shifts by 225 per MixerType value.
                     lblArray[i].Location = new System.Drawing.Point(i * 85, 10 + ((int)mixerType * 225));
                     lblArray[i].Name = "lblArray" + ((int)mixerType).ToString() + i.ToString();
                     lblArray[i].Size = new System.Drawing.Size(85, 26);

@@ -331,8 +331,7 @@ namespace Week_Scheduler
         private void dataGridViewPrewMelody_CurrentCellChanged(object sender, EventArgs e)
         {
             // The slider only shows this row's volume: its handler runs on Scroll, which a change of
-            // Value from code does not raise, so the selected rows keep their own volumes. Example:
-            // volume 70 with Maximum 100 gives a slider value of 70.
+            // Value from code does not raise, so the selected rows keep their own volumes.
             TrackScheduleNote note = this.GetSelectedTrackNote();
             if (note == null)
                 return;
@@ -374,8 +373,7 @@ namespace Week_Scheduler
         private void trackBarVolume_Scroll(object sender, EventArgs e)
         {
             TrackBar tb = (TrackBar)sender;
-            // Converts the slider position to a 0-100 percentage with integer division, e.g. 45 *
-            // 100 / 100 = 45.
+            // Converts the slider position to a 0-100 percentage with integer division.
             this.ChangeVolumeForSelestedTrack(tb.Value * 100 / tb.Maximum);
         }
 
@@ -459,8 +457,7 @@ namespace Week_Scheduler
                 note = this.GetTrackNote(dgvRow.Index);
                 if (note != null)
                 {
-                    // Only the track that is playing changes the live player volume, e.g. 45
-                    // becomes 450.
+                    // Only the track that is playing changes the live player volume.
                     if (note.trackIsPlaying)
                         mainForm.playerTrack.VolumeAll = volume * 10; //Для проигрывателя громкость задается в диапозоне 0-1000, а в расписании - 0-100
                     // The caller passes 0-100, which fits in a byte.
