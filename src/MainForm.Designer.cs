@@ -568,7 +568,7 @@ namespace Week_Scheduler {
 			this.comboBoxListOfPrewMelody.Name = "comboBoxListOfPrewMelody";
 			this.comboBoxListOfPrewMelody.Size = new System.Drawing.Size( 159, 21 );
 			this.comboBoxListOfPrewMelody.TabIndex = 5;
-			this.comboBoxListOfPrewMelody.SelectionChangeCommitted += new System.EventHandler( this.comboBoxListOfPrewMelody_SelectedIndexChanged );
+			this.comboBoxListOfPrewMelody.SelectionChangeCommitted += new System.EventHandler( this.comboBoxListOfPrewMelody_SelectionChangeCommitted );
 			// 
 			// buttonEditListOfPrewMelody
 			// 
@@ -1175,7 +1175,7 @@ namespace Week_Scheduler {
 			}
 		}
 
-		private void comboBoxListOfPrewMelody_SelectedIndexChanged( object sender, EventArgs e ) {
+		private void comboBoxListOfPrewMelody_SelectionChangeCommitted( object sender, EventArgs e ) {
 			ComboBox comboBox = ( ComboBox )sender;
 			int index = comboBox.SelectedIndex;
 			SetPrewMelodyForSelectedNote( index );

@@ -317,11 +317,11 @@ public class JobTests
 
             Select(Grid(main), 0);
             combo.SelectedIndex = 1;
-            Ui.Call(main, "comboBoxListOfPrewMelody_SelectedIndexChanged", combo, EventArgs.Empty);
+            Ui.Call(main, "comboBoxListOfPrewMelody_SelectionChangeCommitted", combo, EventArgs.Empty);
             TrackScheduleNote note = Day(main)[0];
             Assert.Equal(new object[] { "pre", pre, (byte)50, 3000.0 }, new object[] { note.prewMelodyName, note.prewMelodyPath, note.prewMelodyVolume, Ms(note.totalDurationOfTrack) });
             combo.SelectedIndex = 0;
-            Ui.Call(main, "comboBoxListOfPrewMelody_SelectedIndexChanged", combo, EventArgs.Empty);
+            Ui.Call(main, "comboBoxListOfPrewMelody_SelectionChangeCommitted", combo, EventArgs.Empty);
             Assert.Equal(new object[] { "", 2000.0 }, new object[] { note.prewMelodyName, Ms(note.totalDurationOfTrack) });
         });
     }
