@@ -163,11 +163,11 @@ namespace Week_Scheduler {
 			mMixers.Playback.MixerLineChanged -= new Mixer.MixerLineChangeHandler( mMixer_MixerLineChanged );
 			trackBarMicLevel.ValueChanged -= new EventHandler( trackBarMicLevel_ValueChanged );
 
+			RegistryKey reg = Application.UserAppDataRegistry;
 			if( alarmTrackPath != "" && alarmTrackPath != null ) {
-				Application.UserAppDataRegistry.SetValue( "alarmTrackPath", alarmTrackPath );
+				reg.SetValue( "alarmTrackPath", alarmTrackPath );
 			}
 			if( selectedLine.Id != uint.MaxValue ) {
-				RegistryKey reg = Application.UserAppDataRegistry;
 				reg.SetValue( "micLevel", trackBarMicLevel.Value );
 				selectedLine.Channel = Channel.Right;
 				selectedLine.Volume = prevVolumeRight;
